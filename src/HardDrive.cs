@@ -23,8 +23,7 @@ namespace SelteRix
                     while (enumerator.MoveNext())
                     {
                         ManagementObject queryObj = (ManagementObject)enumerator.Current;
-                        // Throws NullReferenceException if a disk reports no SerialNumber, which
-                        // the ManagementException catch does not handle.
+                        if (queryObj["SerialNumber"] == null) continue;
                         String temp = queryObj["SerialNumber"].ToString();
                         str = temp.Trim();
                     }

@@ -11,8 +11,8 @@ namespace SelteRix
         {
             string result = string.Empty;
 
-            string configPath = @"c:\ProgramData\IXSABEX\relxd";
-            string filePath = @"c:\ProgramData\IXSABEX\relxd\v@lid@.dat";
+            string configPath = Path.Combine(@"c:\ProgramData\IXSABEX", "relxd");
+            string filePath = Path.Combine(configPath, "v@lid@.dat");
 
             try
             {

@@ -63,7 +63,7 @@ namespace SelteRix
                 result = false;
 
                 //Si se produce un error registramos la info en un archivo en Mis Documentos
-                string InterceptarException = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + "\\logg_add.log";
+                string InterceptarException = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "logg_add.log");
                 if (!System.IO.File.Exists(InterceptarException))
                 {
                     // StreamWriter in append mode would also create the file; this creation is
