@@ -24,8 +24,7 @@ namespace SelteRix
                     {
                         ManagementObject queryObj = (ManagementObject)enumerator.Current;
                         if (queryObj["SerialNumber"] == null) continue;
-                        String temp = queryObj["SerialNumber"].ToString();
-                        str = temp.Trim();
+                        str = queryObj["SerialNumber"].ToString().Trim();
                     }
                 }
 
