@@ -63,16 +63,16 @@ namespace SelteRix
                 result = false;
 
                 //Si se produce un error registramos la info en un archivo en Mis Documentos
-                string InterceptarException = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "logg_add.log");
-                if (!System.IO.File.Exists(InterceptarException))
+                string rutaLog = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), "logg_add.log");
+                if (!System.IO.File.Exists(rutaLog))
                 {
                     // StreamWriter in append mode would also create the file; this creation is
                     // closed right away so the handle is not left open.
-                    System.IO.File.Create(InterceptarException).Close();
+                    System.IO.File.Create(rutaLog).Close();
                 }
-                System.IO.TextWriter std = new System.IO.StreamWriter(InterceptarException, true);
-                std.WriteLine("<>" + System.DateTime.Now.ToString() + ":: " + ex.ToString());
-                std.Close();
+                System.IO.TextWriter escritor = new System.IO.StreamWriter(rutaLog, true);
+                escritor.WriteLine("<>" + System.DateTime.Now.ToString() + ":: " + ex.ToString());
+                escritor.Close();
             }
 
             return result;
